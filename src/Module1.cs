@@ -171,6 +171,8 @@ internal class Module1
     }
     internal static void StopEmulation()
     {
+        AllSpec.VanguardSpec.Update(VSPEC.OPENROMFILENAME, string.Empty, true, true);
+        Update_DomainList(true);
     }
     internal static void Quit()
     {

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using RTCV.CorruptCore;
+using RTCV.NetCore;
 
 public static class VanguardClient
 {
@@ -25,5 +27,40 @@ public static class VanguardClient
                 EmulatorWindow.Y = int.Parse(pair[1]);
             }
         }
+    }
+
+    // The emulator calls this once, when it starts.
+    public static void StartClient()
+    {
+        AllSpec.VanguardSpec = new FullSpec(Module1.CreateVanguardSpec());
+        LocalNetCoreRouter.RegisterEndpoint(OnMessageReceived, "VANGUARD");
+    }
+
+    private static object OnMessageReceived(NetCoreMessage message)
+    {
+        object value = Module1.IsAdvancedMessage(message) ? ((NetCoreAdvancedMessage)message).objectValue : null;
+        switch (Module1.CheckCommand(message.Type))
+        {
+            case COMMANDS.ALL_SPECS_SENT:
+                Module1.AllSpecsSent();
+                break;
+            case COMMANDS.GET_DOMAINS:
+                return Module1.Refresh_Domains();
+            case COMMANDS.LOAD_ROM:
+                AllSpec.VanguardSpec.Update(VSPEC.OPENROMFILENAME, value, true, true);
+                Module1.Update_DomainList(true);
+                break;
+            case COMMANDS.CLOSE_GAME:
+                Module1.StopGame();
+                break;
+            case COMMANDS.SET_SYNCSETTINGS:
+                AllSpec.VanguardSpec.Update(VSPEC.SYNCSETTINGS, value, true, true);
+                break;
+            case COMMANDS.CLOSE_EMULATOR:
+            case COMMANDS.CLOSED_EMULATOR:
+                Module1.Quit();
+                break;
+        }
+        return null;
     }
 }
