@@ -6,8 +6,7 @@ internal class Module1
 {
     internal static PartialSpec CreateVanguardSpec()
     {
-        PartialSpec spec = null;
-        spec = new PartialSpec("VanguardSpec");
+        PartialSpec spec = new PartialSpec("VanguardSpec");
         spec.Set(VSPEC.NAME, @"PPSSPP");
         spec.Set(VSPEC.SUPPORTS_RENDERING, false);
         spec.Set(VSPEC.SUPPORTS_CONFIG_MANAGEMENT, false);
@@ -39,13 +38,12 @@ internal class Module1
     /// </summary>
     internal static MemoryDomainProxy[] Refresh_Domains()
     {
-        MemoryDomainProxy[] blacklist = null;
         if(string.IsNullOrWhiteSpace(AllSpec.VanguardSpec.Get<string>(VSPEC.OPENROMFILENAME)))
         {
             return new MemoryDomainProxy[0];
         }
 
-        blacklist = new MemoryDomainProxy[5];
+        MemoryDomainProxy[] blacklist = new MemoryDomainProxy[5];
         blacklist[0] = new MemoryDomainProxy(new SystemBus());
         blacklist[1] = new MemoryDomainProxy(new Scratchpad());
         blacklist[2] = new MemoryDomainProxy(new VRAM());
@@ -55,12 +53,9 @@ internal class Module1
     }
     internal static bool Update_DomainList(bool updateSpecs)
     {
-        int i = 0;
-        MemoryDomainProxy[] oldDomains = null;
-        MemoryDomainProxy[] newDomains = null;
         // This is null before the first update, which always counts as a change.
-        oldDomains = AllSpec.VanguardSpec.Get<MemoryDomainProxy[]>(VSPEC.MEMORYDOMAINS_INTERFACES);
-        newDomains = Refresh_Domains();
+        MemoryDomainProxy[] oldDomains = AllSpec.VanguardSpec.Get<MemoryDomainProxy[]>(VSPEC.MEMORYDOMAINS_INTERFACES);
+        MemoryDomainProxy[] newDomains = Refresh_Domains();
         var domainsChanged = false;
         if(oldDomains == null)
         {
@@ -71,7 +66,7 @@ internal class Module1
             domainsChanged = oldDomains.Length != newDomains.Length;
             // A length mismatch breaks out on the first pass, so newDomains[i] is only read when
             // both arrays have the same length.
-            for (i = 0; i < oldDomains.Length; i++)
+            for (int i = 0; i < oldDomains.Length; i++)
             {
                 if (domainsChanged)
                 {
