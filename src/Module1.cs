@@ -43,13 +43,13 @@ internal class Module1
             return new MemoryDomainProxy[0];
         }
 
-        MemoryDomainProxy[] blacklist = new MemoryDomainProxy[5];
-        blacklist[0] = new MemoryDomainProxy(new SystemBus());
-        blacklist[1] = new MemoryDomainProxy(new Scratchpad());
-        blacklist[2] = new MemoryDomainProxy(new VRAM());
-        blacklist[3] = new MemoryDomainProxy(new PhysicalRAM());
-        blacklist[4] = new MemoryDomainProxy(new KernelMemory());
-        return blacklist;
+        MemoryDomainProxy[] domains = new MemoryDomainProxy[5];
+        domains[0] = new MemoryDomainProxy(new SystemBus());
+        domains[1] = new MemoryDomainProxy(new Scratchpad());
+        domains[2] = new MemoryDomainProxy(new VRAM());
+        domains[3] = new MemoryDomainProxy(new PhysicalRAM());
+        domains[4] = new MemoryDomainProxy(new KernelMemory());
+        return domains;
     }
     internal static bool Update_DomainList(bool updateSpecs)
     {
