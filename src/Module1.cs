@@ -25,8 +25,8 @@ internal class Module1
         spec.Set(VSPEC.OPENROMFILENAME, @"IGNORE");
         spec.Set(VSPEC.OVERRIDE_DEFAULTMAXINTENSITY, 100000);
         spec.Set(VSPEC.SYNCSETTINGS, string.Empty);
-        string[] BlackListeddomains=new string[]{"System Bus","VRAM"};
- spec.Set(VSPEC.MEMORYDOMAINS_BLACKLISTEDDOMAINS, BlackListeddomains);
+        string[] blacklistedDomains = new string[] { "System Bus", "VRAM" };
+        spec.Set(VSPEC.MEMORYDOMAINS_BLACKLISTEDDOMAINS, blacklistedDomains);
         spec.Set(VSPEC.SYSTEM, @"PSP");
         spec.Set(VSPEC.LOADSTATE_USES_CALLBACKS, true);
         spec.Set(VSPEC.EMUDIR, VanguardClient.emuDir);
